@@ -2,10 +2,6 @@ using UnityEngine;
 using System.Collections;
 
 public class DoorScreen : MonoBehaviour {
-	/// <summary>
-	/// Random.Range(int,int) excludes the max, and callers pass Length-1, so the last entry here is
-	/// never shown.
-	/// </summary>
 	static int[] primes = new int[]{2,3,5,7,11,13,17,19,23,29,31,37,41,43,47,53,59,61,67,71,73,79,83,89,97,101};
 	static int[] nonprimes = new int[]{1,4,6,8,9,10,12,14,24,27,30,36,42,44,49,54,62,63,69,70,77,81,86,88,92,100};
 	static string[] places = new string[]{"Tokyo","London","New York","Los Angeles","Moscow","Beijing","Wellington","Budapest","Cape Town","Dubai"};
@@ -87,11 +83,11 @@ public class DoorScreen : MonoBehaviour {
 		text.characterSize = 0.05f;
 		if(Random.value >= 0.5f){
 			// A prime means RIGHT and a non-prime means LEFT.
-			text.text = string.Empty+primes[Random.Range(0,primes.Length-1)];
+			text.text = string.Empty+primes[Random.Range(0,primes.Length)];
 			side = LeftRightEnum.RIGHT;
 		}
 		else{
-			text.text = string.Empty+nonprimes[Random.Range(0,nonprimes.Length-1)];
+			text.text = string.Empty+nonprimes[Random.Range(0,nonprimes.Length)];
 			side = LeftRightEnum.LEFT;
 		}
 		ToggleLights(answer);
@@ -101,8 +97,7 @@ public class DoorScreen : MonoBehaviour {
 		// Rerolls until the index differs, so the same city never shows twice in a row.
 		int r = time;
 		while(time == r){
-			// Upper bound is exclusive, so with 10 places the index is 0 to 8.
-			time = Random.Range(0,places.Length-1);
+			time = Random.Range(0,places.Length);
 		}
 		text.characterSize = 0.013f;
 		text.text = places[time];
