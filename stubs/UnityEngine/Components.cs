@@ -118,9 +118,10 @@ namespace UnityEngine {
 				}
 				Vector3 v = g.transform.position - origin;
 				float along = Vector3.Dot(v, d);
-				float off = Vector3.Dot(v, v) - along * along;
+				float square = Vector3.Dot(v, v);
+				float off = square - along * along;
 				float r = c.radius * c.radius;
-				if(Vector3.Dot(v, v) < r || along < 0 || off > r){
+				if(square < r || along < 0 || off > r){
 					continue;
 				}
 				float at = along - (float)Math.Sqrt(r - off);
