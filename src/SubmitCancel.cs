@@ -20,9 +20,8 @@ public class SubmitCancel : Useable {
 		base.Use();
 		sp.PlaySound(gameObject,"Button");
 		if(confirm){
-			int i = rs.GetTime();
 			// The typed digits must match exactly, four characters with leading zeros.
-			if(time.text == times[i]){
+			if(time.text == times[rs.GetTime()]){
 				rs.Next(true);
 				time.text = string.Empty;
 			}

@@ -8,10 +8,9 @@ public class ThrowHint : Useable {
 	public SoundPlayer sp;
 	public override void Use(){
 		base.Use ();
-		Vector3 sv = new Vector3 (0.3f,0,0);
 		// Hints must hold one prefab per PuzzleType in enum order; the copy spawns 0.3 units along
 		// world x from the printer.
-		Instantiate (Hints [rs.GetPuzzle ()], printer.position + sv,transform.rotation);
+		Instantiate (Hints [rs.GetPuzzle ()], printer.position + new Vector3 (0.3f,0,0),transform.rotation);
 		sp.PlaySound(gameObject,"Paper");
 	}
 }
